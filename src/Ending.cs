@@ -148,11 +148,12 @@ public class Ending : MonoBehaviour
 
 IEnumerator Star()
     {
+        // The level just played, read before finish() moves inlevel on, and wrapped by the list size.
+        int star_level = GameManager.me.inlevel % GameManager.me.lvl_star.Count;
         if (easy.me.youwin == true)
         {
-            // A win adds one star to this level. The index wraps by the list size here, but the
-            // check below uses inlevel unwrapped.
-            GameManager.me.lvl_star[GameManager.me .inlevel% GameManager.me.lvl_star.Count] += 1;
+            // A win adds one star to this level.
+            GameManager.me.lvl_star[star_level] += 1;
         }
         yield return new WaitForSeconds(wait);
          // Lights stars 1 to 5, one every 0.15 s, up to the stored count for this level.
@@ -160,7 +161,7 @@ IEnumerator Star()
         {
 
             yield return new WaitForSeconds(0.15f);
-            if (GameManager.me.lvl_star[GameManager.me.inlevel] >= i)
+            if (GameManager.me.lvl_star[star_level] >= i)
             {
                 Audio_star.Play();
                 GStar.change(i);
