@@ -110,8 +110,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public void SetTexture(string name, Texture value) => textures[name] = value;
+        // Nothing is drawn.
+        public void SetTexture(string name, Texture value) { }
     }
 
     // Blend shapes by name; the host gives the names.

@@ -72,7 +72,7 @@ namespace UnityEngine
             foreach (var c in routines.ToList())
             {
                 if (c.owner.dead) routines.Remove(c);
-                else if (!c.done && c.frame < frame && now >= c.due - 1e-4) c.Step();
+                else if (c.frame < frame && now >= c.due - 1e-4) c.Step();
             }
             foreach (var i in invokes.Where(i => now >= i.due - 1e-4).ToList())
             {
@@ -98,7 +98,7 @@ namespace UnityEngine
 
         internal static void Load(string name, LoadSceneMode mode)
         {
-            if (!scenes.TryGetValue(name, out var build)) throw new ArgumentException("no scene named " + name);
+            var build = scenes[name];
             if (mode == LoadSceneMode.Single)
             {
                 foreach (var g in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) g.Kill();

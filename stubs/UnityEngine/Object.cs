@@ -195,15 +195,13 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal int frame;
         internal double due;
-        internal bool done;
 
         // Runs to the next yield: null waits a frame, WaitForSeconds waits its simulated seconds.
         internal void Step()
         {
-            done = !Host.Try(routine.MoveNext);
+            if (!Host.Try(routine.MoveNext)) Host.routines.Remove(this);
             frame = Host.frame;
             due = Host.now + (routine.Current is WaitForSeconds w ? w.seconds : 0);
-            if (done) Host.routines.Remove(this);
         }
     }
 
