@@ -152,9 +152,10 @@ using System.Collections.Generic;
         }
 
 
-        if (obj_mask.Length != 0&&inweapon)
+        if (obj_mask.Length != 0&&inweapon&&GameManager.me.inweapon != -1)
         {
-            // Only activates the chosen object. Objects activated by earlier calls stay active.
+            // Only activates the chosen object, none after destroy_mask (-1). Objects activated by
+            // earlier calls stay active.
             obj_mask[GameManager.me.inweapon% obj_mask.Length].SetActive(true);
 
         }
@@ -196,7 +197,7 @@ using System.Collections.Generic;
                 // The modulo keeps the sprite index inside spr however large inperso grows.
                 set_this_sprite(spr[GameManager.me.inperso% spr.Length]);
             }
-            if (inweapon)
+            if (inweapon&&GameManager.me.inweapon != -1)
             {
                
                 set_this_sprite(spr[GameManager.me.inweapon% spr.Length]);

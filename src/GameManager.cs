@@ -189,7 +189,7 @@ public class GameManager : MonoBehaviour {
             SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.Init(admobId);
             SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetInterstisialsUnitID(admobId);   
 
-            if (admobVideo == string.Empty)
+            if (admobVideo != string.Empty)
             { 
                 SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetRewardedVideoAdUnitID(admobVideo);
                 SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded += HandleOnRewardedVideoLoaded  ;
@@ -296,6 +296,7 @@ public class GameManager : MonoBehaviour {
     {
         IsRewardedVideoAdReady = false; 
         gold_bonus = 5000;
+        money += gold_bonus;
         Give_money();
         SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.LoadRewardedVideo();
     }
@@ -514,27 +515,27 @@ public class GameManager : MonoBehaviour {
     {
         int result = 0;
         if (Application.systemLanguage == SystemLanguage.Arabic)
-            result = 1;
+            result = (int)Langue.Eg;
         if(Application.systemLanguage==SystemLanguage.Chinese)
-            result = 2;
+            result = (int)Langue.ch;
         if (Application.systemLanguage == SystemLanguage.ChineseSimplified)
-            result = 2;
+            result = (int)Langue.ch;
         if (Application.systemLanguage == SystemLanguage.ChineseTraditional)
-            result = 2;
+            result = (int)Langue.ch;
         if(Application.systemLanguage==SystemLanguage.Dutch)
-            result = 3;
+            result = (int)Langue.Eg;
         if(Application.systemLanguage==SystemLanguage.French)
-            result = 4;
+            result = (int)Langue.Fr;
         if (Application.systemLanguage == SystemLanguage.Italian)
-            result = 6;
+            result = (int)Langue.Eg;
         if (Application.systemLanguage == SystemLanguage.Korean)
-            result = 7;
+            result = (int)Langue.Korea;
         if (Application.systemLanguage == SystemLanguage.Portuguese)
-            result = 8;
+            result = (int)Langue.Eg;
         if (Application.systemLanguage == SystemLanguage.Russian)
-            result = 10;
+            result = (int)Langue.Ru;
         if (Application.systemLanguage == SystemLanguage.Turkish)
-            result = 11;
+            result = (int)Langue.Turk;
 
         return result;
     }
@@ -565,64 +566,65 @@ public class GameManager : MonoBehaviour {
         else
         {
             // Load the list that we saved before
-            lvl = ES2.LoadList<int>("lvlb");
-            lvl_star = ES2.LoadList<int>("lvlstar");
-            score = ES2.Load<int>("score");
-            money = ES2.Load<int>("money");
-            gemme = ES2.Load<int>("gemme");
-            custom_skin = ES2.LoadList<int>("custom_skin");
-            pow = ES2.Load<float>("powa");
-            life = ES2.Load<float>("lifea");
+            lvl = ES2.LoadList<int>("lvlb" + "?encrypt=true&password=SAVE_PASSWORD_A");
+            lvl_star = ES2.LoadList<int>("lvlstar" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            score = ES2.Load<int>("score" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            Best_score = ES2.Load<int>("Best_score" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            money = ES2.Load<int>("money" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            gemme = ES2.Load<int>("gemme" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            custom_skin = ES2.LoadList<int>("custom_skin" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            pow = ES2.Load<float>("powa" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            life = ES2.Load<float>("lifea" + "?encrypt=true&password=SAVE_PASSWORD_B");
 
-            long last_temp = ES2.Load<long>("last_time_played");
+            long last_temp = ES2.Load<long>("last_time_played" + "?encrypt=true&password=SAVE_PASSWORD_B");
             print("Last"+last_temp);
             last_time_played = DateTime.FromBinary(last_temp);
   
             int count = 0;
             foreach (Stuff item in car)
             {
-                item.igot = ES2.Load<bool>(count.ToString() + "igotcar");
-                item.atk = ES2.Load<int>(count.ToString() + "atkcar");
-                item.def = ES2.Load<int>(count.ToString() + "defcar");
-                item.speed = ES2.Load<int>(count.ToString() + "speedcar");
-                item.level = ES2.Load<int>(count.ToString() + "levelcar");
-                item.nitro = ES2.Load<int>(count.ToString() + "nitrocar");
+                item.igot = ES2.Load<bool>(count.ToString() + "igotcar" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.atk = ES2.Load<int>(count.ToString() + "atkcar" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.def = ES2.Load<int>(count.ToString() + "defcar" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.speed = ES2.Load<int>(count.ToString() + "speedcar" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.level = ES2.Load<int>(count.ToString() + "levelcar" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.nitro = ES2.Load<int>(count.ToString() + "nitrocar" + "?encrypt=true&password=SAVE_PASSWORD_B");
                 count++;
             }
             count = 0;
             foreach (Stuff item in perso)
             {
-                item.igot = ES2.Load<bool>(count.ToString() + "igotperso");
-                item.atk = ES2.Load<int>(count.ToString() + "atkperso");
-                item.def = ES2.Load<int>(count.ToString() + "defperso");
-                item.speed = ES2.Load<int>(count.ToString() + "speedperso");
-                item.level = ES2.Load<int>(count.ToString() + "levelperso");
-                item.nitro = ES2.Load<int>(count.ToString() + "nitroperso");
+                item.igot = ES2.Load<bool>(count.ToString() + "igotperso" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.atk = ES2.Load<int>(count.ToString() + "atkperso" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.def = ES2.Load<int>(count.ToString() + "defperso" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.speed = ES2.Load<int>(count.ToString() + "speedperso" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.level = ES2.Load<int>(count.ToString() + "levelperso" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.nitro = ES2.Load<int>(count.ToString() + "nitroperso" + "?encrypt=true&password=SAVE_PASSWORD_B");
                 count++;
             }
             count = 0;
             foreach (Stuff item in weapon)
             {
-                item.igot = ES2.Load<bool>(count.ToString() + "igotweapon");
-                item.atk = ES2.Load<int>(count.ToString() + "atkweapon");
-                item.def = ES2.Load<int>(count.ToString() + "defweapon");
-                item.speed = ES2.Load<int>(count.ToString() + "speedweapon");
-                item.level = ES2.Load<int>(count.ToString() + "levelweapon");
-                item.nitro = ES2.Load<int>(count.ToString() + "nitroweapon");
+                item.igot = ES2.Load<bool>(count.ToString() + "igotweapon" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.atk = ES2.Load<int>(count.ToString() + "atkweapon" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.def = ES2.Load<int>(count.ToString() + "defweapon" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.speed = ES2.Load<int>(count.ToString() + "speedweapon" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.level = ES2.Load<int>(count.ToString() + "levelweapon" + "?encrypt=true&password=SAVE_PASSWORD_B");
+                item.nitro = ES2.Load<int>(count.ToString() + "nitroweapon" + "?encrypt=true&password=SAVE_PASSWORD_B");
                 count++;
             }
             //levelxp
 
-            ilvl= ES2.Load<int>("ilvl");
-            atk= ES2.Load<float>("atk");
-            def= ES2.Load<float>("def");
-            mtk= ES2.Load<float>("mtk");
+            ilvl= ES2.Load<int>("ilvl" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            atk= ES2.Load<float>("atk" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            def= ES2.Load<float>("def" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            mtk= ES2.Load<float>("mtk" + "?encrypt=true&password=SAVE_PASSWORD_B");
 
-            item_bag = ES2.LoadList<int>("item_bag");
-            item_stuff = ES2.LoadList<int>("item_stuff");
-            fakeloot = ES2.Load<int>("fakeloot");
+            item_bag = ES2.LoadList<int>("item_bag" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            item_stuff = ES2.LoadList<int>("item_stuff" + "?encrypt=true&password=SAVE_PASSWORD_B");
+            fakeloot = ES2.Load<int>("fakeloot" + "?encrypt=true&password=SAVE_PASSWORD_B");
 
-            inlevel = ES2.Load<int>("inlevel");
+            inlevel = ES2.Load<int>("inlevel" + "?encrypt=true&password=SAVE_PASSWORD_B");
         
 
         }

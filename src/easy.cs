@@ -50,6 +50,8 @@ public class easy : MonoBehaviour {
         }
         Debug.Log("Finish " + why);
         isfinish = true;
+        // The level's time stops with it; Ending.Retry starts it again.
+        CancelInvoke("ffinish");
         Instantiate(Resources.Load("Ending"));
     }
 }

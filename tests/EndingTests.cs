@@ -28,7 +28,7 @@ public class EndingTests : Play
         Assert.Equal(new[] { 50, 0 }, gm.lvl);
         Assert.Equal(1, gm.inlevel);
         Assert.Equal(new[] { true, false, false, false, false }, Stars);
-        Assert.Equal(1, ES2.Load<int>("inlevel"));
+        Assert.Equal(1, ES2.Load<int>("inlevel?encrypt=true&password=SAVE_PASSWORD_B"));
     }
 
     [Fact]

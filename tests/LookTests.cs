@@ -56,6 +56,10 @@ public class LookTests : Play
         Host.Frame();
         Assert.True(old == null && look.gotmask == null);
         Assert.Equal(-1, gm.inweapon);
+        look.inweapon = true;
+        look.refresh();
+        // No mask is worn: the portrait stays that of perso 0.
+        Assert.Same(look.spr[0], look.img.sprite);
         GameObject.Find("Play").SendMessage("click");
         Assert.Equal("Mask1(Clone)", look.gotmask.name);
     }

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -81,11 +83,28 @@ public class ManagerTests : Play
     public void RewardedVideoGivesTheBonusAndAdsTakeTurns()
     {
         var gm = Start("Menu");
-        gm.ShowRewardVideo();
-        Host.Run(0.1f);
-        Assert.Equal(5000, gm.gold_bonus);
+        // The game ships without a rewarded video id: none is loaded.
+        Assert.False(gm.IsRewardedVideoAdReady);
         gm.adz_cycle();
         Assert.Equal(1, gm.pub_now);
+        Game.Setup();
+        Host.Play("Menu");
+        typeof(GameManager).GetField("admobVideo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GameManager.me, "rewarded-video-id");
+        Host.Run(0.1f);
+        gm = GameManager.me;
+        int money = gm.money;
+        gm.ShowRewardVideo();
+        Host.Run(0.1f);
+        Assert.Equal(money + 5000, gm.money);
+    }
+
+    [Fact]
+    public void DeviceLanguagePicksTheGameLanguage()
+    {
+        var ui = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+        try { Assert.Equal(Langue.Fr, Start("Menu").lang); }
+        finally { CultureInfo.CurrentUICulture = ui; }
     }
 
     [Fact]
@@ -102,9 +121,13 @@ public class ManagerTests : Play
     public void EscapeEndsALevelOnceAndDoesNothingInMenu()
     {
         Start("Level1");
+        Host.Run(2.5f);
         Host.Press("escape");
         Host.Press("escape");
         Assert.Single(Object.FindObjectsOfType<Ending>());
+        // The level's time, up at 3 s, no longer counts once the player has quit.
+        Host.Run(1.5f);
+        Assert.StartsWith("Good Game\n", Object.FindObjectOfType<Ending>().fin_score.text);
         Start("Menu");
         var hero = GameObject.Find("Hero");
         Host.Press("escape");

@@ -186,6 +186,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Host.Method(GetType(), methodName, 0).Invoke(this, null));
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Host.now + time));
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         public static void print(object message) => Debug.Log(message);
     }
 
