@@ -199,8 +199,7 @@ public class GameManager : MonoBehaviour {
 #endif
 
 
-        int ok = check_langue();
-        lang = (Langue)ok;
+        lang = (Langue)check_langue();
 
         if (Screen.width > 1280)
             Screen.SetResolution(Screen.width / 2, Screen.height / 2, true);
@@ -742,7 +741,7 @@ public class GameManager : MonoBehaviour {
             return string.Format("{0} {1}", value, stxt);
     }
 
-    public float Calcul(cc doo)
+    public float Calcul(cc stat)
     {
         float res = 0;
         float statut = 1f;
@@ -754,7 +753,7 @@ public class GameManager : MonoBehaviour {
             basevalue /= 5;
         }
         //calcul
-        if (doo==cc.Player_life)
+        if (stat==cc.Player_life)
         {
             if (me.perso.Count != 0)
             {
@@ -764,7 +763,7 @@ public class GameManager : MonoBehaviour {
                 res = life;
             }
         }
-        if (doo == cc.Player_dmg)
+        if (stat == cc.Player_dmg)
         {
 
             if (me.perso.Count > me.inperso)
@@ -782,24 +781,24 @@ public class GameManager : MonoBehaviour {
             dmg *=(me.inweapon + 1);
             res = dmg;
         }
-        if (doo == cc.Boss_atk)
+        if (stat == cc.Boss_atk)
         {
             res = Calcul(cc.Player_life) / Mathf.Clamp((30 - me.inlevel), 10, 40);
 
         }
-        if (doo == cc.Boss_Life)
+        if (stat == cc.Boss_Life)
         {
             int bnum = Mathf.Clamp(me.inlevel, 0, 25);
             res = Calcul(cc.Player_dmg) * UnityEngine.Random.Range((25+ bnum), (50 + bnum));
             res += def;
         }
-        if (doo == cc.Bot_life)
+        if (stat == cc.Bot_life)
         {
                 int bnum = (int)UnityEngine.Random.Range(9+basevalue,24+basevalue);
             bnum = Mathf.Clamp(bnum - inweapon,10,50);
             res = Calcul(cc.Player_dmg) *bnum;
         }
-        if (doo == cc.Bot_atk)
+        if (stat == cc.Bot_atk)
         {
             res = Calcul(cc.Player_life) / Mathf.Clamp((30 - me.inlevel), 10, 50) ;
             res += 1;
