@@ -112,7 +112,7 @@ public class Ending : MonoBehaviour
             Canva = new List<Canvas>(FindObjectsOfType<Canvas>());
             // Keeps this screen's own canvas visible while hiding all the others. The list is kept
             // so Retry can show them again.
-            Canva = Canva.Where(EnemyChar => EnemyChar.gameObject != this.gameObject).ToList();
+            Canva = Canva.Where(canvas => canvas.gameObject != this.gameObject).ToList();
             foreach (var item in Canva)
             {
                 item.gameObject.SetActive(false);
@@ -212,7 +212,7 @@ IEnumerator Star()
             easy.me.isfinish = false;
             if (easy.me.invoke_finish != 0)
             {
-                easy.me.Invoke("ffinish", (float)easy.me.invoke_finish);
+                easy.me.Invoke("ffinish", easy.me.invoke_finish);
             }
             // Destroy takes effect at the end of the frame, so the statements below still run.
             UnityEngine.Object.Destroy(gameObject);

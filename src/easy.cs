@@ -29,7 +29,7 @@ public class easy : MonoBehaviour {
     {
         if (invoke_finish != 0)
         {
-            Invoke("ffinish", (float)invoke_finish);
+            Invoke("ffinish", invoke_finish);
         }
     }
 
