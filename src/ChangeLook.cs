@@ -64,7 +64,7 @@ using System.Collections.Generic;
     }
 
 
-   void reset(int mun)
+   void reset(int number)
     {
         create_stuff();
     }
@@ -252,10 +252,10 @@ using System.Collections.Generic;
     {
         // The base of 10 is added to the two shape weights. For example, weights 40 and 25 give a
         // shown weight of 75.
-        int caloulpoids = 10;
-        caloulpoids += (int)skin.GetBlendShapeWeight(1);
-        caloulpoids += (int)skin.GetBlendShapeWeight(2);
-        easy.me.info = "Weight" + caloulpoids.ToString();
+        int poids = 10;
+        poids += (int)skin.GetBlendShapeWeight(1);
+        poids += (int)skin.GetBlendShapeWeight(2);
+        easy.me.info = "Weight" + poids.ToString();
     }
     public bool onetime;
     /// <summary>
@@ -412,10 +412,10 @@ using System.Collections.Generic;
 
         skin.material = mat[GameManager.me.inlevel%mat.Length];
     }
-    public void set_this_mat(int me)
+    public void set_this_mat(int select)
     {
 
-        skin.material = mat[me% mat.Length];
+        skin.material = mat[select% mat.Length];
 
 
     }
@@ -429,13 +429,13 @@ using System.Collections.Generic;
         skin.material = mat[GameManager.me.inperso];
     }
 
-  public void slide_Update(int iam, Slider  slid)
+  public void slide_Update(int index, Slider  slid)
     {
-        Debug.Log(slid.name + "Slide Update" + iam);
-        // The shape index comes from the slider's name, not from the iam argument.
-        int blens = int.Parse(slid.name);
-        skin.SetBlendShapeWeight(blens, slid.value);
-        blend[blens] = (int)slid.value;
+        Debug.Log(slid.name + "Slide Update" + index);
+        // The shape index comes from the slider's name, not from the index argument.
+        int shape = int.Parse(slid.name);
+        skin.SetBlendShapeWeight(shape, slid.value);
+        blend[shape] = (int)slid.value;
         // Saves the shared list, so the custom shape persists across scenes.
         GameManager.me.custom_skin = blend;
     }
